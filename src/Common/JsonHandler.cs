@@ -1,0 +1,10 @@
+namespace Common
+{
+    public static class JsonHandler
+    {
+        public static object CreateMessage(int type, string message)
+        {
+            return new { type, message };
+        }
+    }
+}

@@ -1,0 +1,1 @@
+<%@ Application Inherits="TO.Web.MvcApplication" Language="C#" %>
