@@ -45,7 +45,7 @@ namespace TO.Web.Areas.Spl.Controllers
 
       
         //新增
-        [HttpPost]
+        [HttpPost, ValidateInput(false)]
         public JsonResult Create(BankMessageModel model)
         { 
             int result = bll.CreateBankProductInformation(model);
@@ -121,7 +121,7 @@ namespace TO.Web.Areas.Spl.Controllers
         }
 
 
-        [HttpPost]
+        [HttpPost, ValidateInput(false)]
         public JsonResult Edit(BankMessageModel model)
         {
             var result = bll.UpdateBankProductInformation(model);
