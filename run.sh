@@ -14,7 +14,7 @@ stop() {
     as_postgres $PG/pg_ctl -D $DB stop -m fast
 }
 trap stop EXIT
-trap 'exit 130' INT TERM
+trap 'exit 130' INT TERM HUP
 
 if [ ! -d $DB ]; then
     mkdir $DB
