@@ -18,18 +18,17 @@ namespace TO.Web
     // Also finds an API controller by its whole class name, as for CustomerMatchController1.
     public class ClassNameControllerSelector : DefaultHttpControllerSelector
     {
-        private readonly HttpConfiguration config;
+        private readonly ILookup<string, HttpControllerDescriptor> byClassName;
 
         public ClassNameControllerSelector(HttpConfiguration config) : base(config)
         {
-            this.config = config;
+            byClassName = typeof(WebApiConfig).Assembly.GetTypes().Where(t => typeof(ApiController).IsAssignableFrom(t))
+                .ToLookup(t => t.Name, t => new HttpControllerDescriptor(config, t.Name, t));
         }
 
         public override HttpControllerDescriptor SelectController(HttpRequestMessage request)
         {
-            string name = GetControllerName(request);
-            var type = GetType().Assembly.GetTypes().FirstOrDefault(t => t.Name == name && typeof(ApiController).IsAssignableFrom(t));
-            return type == null ? base.SelectController(request) : new HttpControllerDescriptor(config, name, type);
+            return byClassName[GetControllerName(request)].FirstOrDefault() ?? base.SelectController(request);
         }
     }
 }
