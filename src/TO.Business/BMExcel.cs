@@ -20,8 +20,7 @@ namespace TO.Business.BMExcel
             return GetPage<ImportExcelModel>(ref pager, "RuleTable", "Keyword LIKE @q OR CustomerName LIKE @q", queryStr);
         }
 
-        // Inserts the rows by their Keyword and CustomerName columns in one transaction: 0 when done,
-        // 1 when there is no row, a column is missing or an insert fails.
+        // Inserts Keyword and CustomerName in one transaction: 0 when done, 1 on no row or any error.
         public int ImPortToDataByExcel(DataTable table)
         {
             using (var conn = Open(db))

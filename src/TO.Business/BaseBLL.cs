@@ -8,7 +8,7 @@ using TO.Contract.Common;
 
 namespace TO.Business
 {
-    // Data access the BLLs share: a connection from the connection string named after the DbContextType.
+    // Data access the BLLs share, on the connection string named by the DbContextType.
     public class BaseBLL
     {
         protected readonly DbContextType db;
