@@ -1,6 +1,6 @@
 // Stand-in for System.Data.OleDb with the ACE OLE DB provider, which exists only on Windows: the
 // members ExcelReportController calls, reading the workbook named by Data Source with ExcelDataReader.
-// Each sheet is a table "Name$"; HDR=YES takes the first row as the column names.
+// Each sheet is a table "Name$"; HDR=YES takes the first row as column names; Excel 8.0 reads .xls only.
 using System.Data.Common;
 using System.IO;
 using ExcelDataReader;
@@ -45,9 +45,11 @@ namespace System.Data.OleDb
         internal static DataSet Read(string connectionString)
         {
             var builder = new DbConnectionStringBuilder { ConnectionString = connectionString };
-            bool header = builder["Extended Properties"].ToString().ToUpperInvariant().Contains("HDR=YES");
+            string properties = builder["Extended Properties"].ToString().ToUpperInvariant();
+            bool header = properties.Contains("HDR=YES");
             var set = new DataSet();
-            using (var reader = ExcelReaderFactory.CreateReader(File.OpenRead(builder["Data Source"].ToString())))
+            var file = File.OpenRead(builder["Data Source"].ToString());
+            using (var reader = properties.Contains("EXCEL 8.0") ? ExcelReaderFactory.CreateBinaryReader(file) : ExcelReaderFactory.CreateReader(file))
             {
                 do
                 {

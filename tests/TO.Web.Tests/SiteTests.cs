@@ -124,7 +124,9 @@ public class SiteTests
     public void ImageUploadTakesPicturesOnly()
     {
         var png = new byte[] { 137, 80, 78, 71 };
-        Assert.Equal(png, client.GetByteArrayAsync(Upload("Spl/BankMessage/Import", "a.png", png).Split('"')[15]).Result);
+        var url = Upload("Spl/BankMessage/Import", "a.jpg", png).Split('"')[15];
+        Upload("Spl/BankMessage/Import", "b.jpg", new byte[1]);
+        Assert.Equal(png, client.GetByteArrayAsync(url).Result);
         Assert.Contains("\"fail\"", Upload("Spl/BankMessage/Import", "a.txt", png));
     }
 

@@ -75,12 +75,12 @@ namespace TO.Web.Areas.Spl.Controllers
             string fileName = file.FileName;
             String path = Server.MapPath("~/upload/BankImage");
             //获取文件后缀
-            string fileExt = file.FileName.Substring(file.FileName.LastIndexOf("."));
-            //==.png .jpeg .gif
-            if (fileExt.ToLower() == ".png" || fileExt.ToLower() == ".jpeg" || fileExt.ToLower() == ".gif")
+            string fileExt = System.IO.Path.GetExtension(file.FileName);
+            //==.png .jpg .jpeg .gif
+            if (fileExt.ToLower() == ".png" || fileExt.ToLower() == ".jpg" || fileExt.ToLower() == ".jpeg" || fileExt.ToLower() == ".gif")
             {
                 //上传至服务器图片名
-                string serverFileName = DateTime.Now.ToString("yyyyMMddhhmmssms") + fileExt;
+                string serverFileName = DateTime.Now.ToString("yyyyMMddHHmmssfff") + fileExt;
                 //保存到服务器本地
                 file.SaveAs(path + "/" + serverFileName);
                 //将可以访问的文件路径返回给editor编辑器

@@ -47,7 +47,7 @@ namespace TO.Web.Areas.Spl.Controllers
             string fileName = file.FileName;
             String path = Server.MapPath("~/upload/Files");
             //获取文件后缀
-            string fileExt = file.FileName.Substring(file.FileName.LastIndexOf("."));
+            string fileExt = System.IO.Path.GetExtension(file.FileName);
             // The extension is compared in lower case, so names like "DATA.XLSX" are accepted.
             string lowerExt = fileExt.ToLowerInvariant();
             if (lowerExt != ".xls" && lowerExt != ".xlsx" && lowerExt != ".xlsm" && lowerExt != ".xlsb")
@@ -57,7 +57,7 @@ namespace TO.Web.Areas.Spl.Controllers
                 return Json(JsonHandler.CreateMessage(0, "导入失败"));
             }
             //上传至服务器文件名
-            string serverFileName = DateTime.Now.ToString("yyyyMMddhhmmssms") + fileExt;
+            string serverFileName = DateTime.Now.ToString("yyyyMMddHHmmssfff") + fileExt;
             //保存到服务器本地
             file.SaveAs(path + "/" + serverFileName);
 
@@ -66,7 +66,7 @@ namespace TO.Web.Areas.Spl.Controllers
                 // HDR=YES makes the first row supply the column names; IMEX=1 makes the driver
                 // read columns with mixed types as text.
                 string strConn = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + path + "/" + serverFileName +
-                    ";Extended Properties='Excel 8.0;HDR=YES;IMEX=1';";
+                    ";Extended Properties='" + (lowerExt == ".xls" ? "Excel 8.0" : "Excel 12.0") + ";HDR=YES;IMEX=1';";
                 using (OleDbConnection conn = new OleDbConnection(strConn))
                 {
                     conn.Open();
