@@ -48,7 +48,7 @@ namespace System.Data.OleDb
             string properties = builder["Extended Properties"].ToString().ToUpperInvariant();
             bool header = properties.Contains("HDR=YES");
             var set = new DataSet();
-            var file = File.OpenRead(builder["Data Source"].ToString());
+            using (var file = File.OpenRead(builder["Data Source"].ToString()))
             using (var reader = properties.Contains("EXCEL 8.0") ? ExcelReaderFactory.CreateBinaryReader(file) : ExcelReaderFactory.CreateReader(file))
             {
                 do
