@@ -31,11 +31,11 @@ namespace TO.Web.Controllers
         {
             // An empty culture name is the invariant culture, and it is treated like Chinese
             // below.
-            var info = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var info = Thread.CurrentThread.CurrentCulture;
             string infoName = info.Name;
             if (Session["Account"] != null)
             {
-                var user = ((AccountModel)Session["Account"]);
+                var user = (AccountModel)Session["Account"];
 
                 // Parent id "0" asks for the top-level menu items.
                 var menulist = Hbll.GetMenuByPersonId(user.Id, "0");
@@ -61,11 +61,11 @@ namespace TO.Web.Controllers
         }
         public JsonResult GetTreeByEasyui(string id)
         {
-            var info = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var info = Thread.CurrentThread.CurrentCulture;
             string infoName = info.Name;
             if (Session["Account"] != null)
             {
-                var user = ((AccountModel)Session["Account"]);
+                var user = (AccountModel)Session["Account"];
                 var menulist = Hbll.GetMenuByPersonId(user.Id, id);
                 // A node is "closed" when GetList finds children for it. This costs one extra
                 // lookup per menu item.
@@ -98,8 +98,7 @@ namespace TO.Web.Controllers
         {
             if (Session["Account"] != null)
             {
-                AccountModel user = new AccountModel();
-                user = ((AccountModel)Session["Account"]);//current user
+                var user = (AccountModel)Session["Account"];//current user
                 return View(user);
             }
             else
@@ -111,7 +110,7 @@ namespace TO.Web.Controllers
         /// </summary>
         public JavaScriptResult ConfigJs()
         {
-            var info = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var info = Thread.CurrentThread.CurrentCulture;
             var js = new StringBuilder();
             js.Append("var _YMGlobal;");
             js.Append("(function(_YMGlobal) {");
@@ -138,8 +137,7 @@ namespace TO.Web.Controllers
                 ViewBag.ComName = "PriteVel";
                 ViewBag.CopyRight = "版权所有 管理系统 © Copyright 2009 - 2017. PriteVel.com. All Rights Reserved.";
                 ViewBag.OnlineCount = 100;
-                AccountModel user = new AccountModel();
-                user = ((AccountModel)Session["Account"]); ;
+                var user = (AccountModel)Session["Account"];
                 return View(user);
             } else
             {
