@@ -21,7 +21,7 @@ namespace TO.Business.BMExcel
         }
 
         // Inserts Keyword and CustomerName in one transaction: 0 when done, 1 on no row or any error.
-        public int ImPortToDataByExcel(DataTable table)
+        public int ImportToDataByExcel(DataTable table)
         {
             using (var conn = Open(db))
             using (var tran = conn.BeginTransaction())

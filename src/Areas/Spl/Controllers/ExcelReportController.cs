@@ -84,7 +84,7 @@ namespace TO.Web.Areas.Spl.Controllers
                     DataSet set = new DataSet();
                     ada.Fill(set);
                     DataTable table = set.Tables[0];
-                    int res = bll.ImPortToDataByExcel(table);
+                    int res = bll.ImportToDataByExcel(table);
                     // Only a return value of exactly 1 counts as failure; every other value falls
                     // through to success.
                     if (res == 1)
