@@ -62,7 +62,6 @@ namespace TO.Web.Areas.Spl.Controllers
         public ActionResult Import()
         {
             //接收文件
-            HttpFileCollectionBase files = Request.Files;
             HttpPostedFileBase file = Request.Files["file"];
             // The upload must be posted under the form field name "file"; any other files in the
             // request are ignored.
@@ -71,11 +70,11 @@ namespace TO.Web.Areas.Spl.Controllers
                 return Json(JsonHandler.CreateMessage(0, "图片上传失败"));
             }
             //实现图片上传，保存到服务器本地
-            Hashtable hashtable = new System.Collections.Hashtable();
+            Hashtable hashtable = new Hashtable();
             string fileName = file.FileName;
             String path = Server.MapPath("~/upload/BankImage");
             //获取文件后缀
-            string fileExt = System.IO.Path.GetExtension(file.FileName);
+            string fileExt = System.IO.Path.GetExtension(fileName);
             //==.png .jpg .jpeg .gif
             if (fileExt.ToLower() == ".png" || fileExt.ToLower() == ".jpg" || fileExt.ToLower() == ".jpeg" || fileExt.ToLower() == ".gif")
             {

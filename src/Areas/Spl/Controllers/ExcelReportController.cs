@@ -36,7 +36,6 @@ namespace TO.Web.Areas.Spl.Controllers
         public JsonResult Import()
         {
             //接收文件
-            HttpFileCollectionBase files = Request.Files;
             HttpPostedFileBase file = Request.Files["file"];
             if (file == null)
             {
@@ -47,7 +46,7 @@ namespace TO.Web.Areas.Spl.Controllers
             string fileName = file.FileName;
             String path = Server.MapPath("~/upload/Files");
             //获取文件后缀
-            string fileExt = System.IO.Path.GetExtension(file.FileName);
+            string fileExt = System.IO.Path.GetExtension(fileName);
             // The extension is compared in lower case, so names like "DATA.XLSX" are accepted.
             string lowerExt = fileExt.ToLowerInvariant();
             if (lowerExt != ".xls" && lowerExt != ".xlsx" && lowerExt != ".xlsm" && lowerExt != ".xlsb")
